@@ -1,0 +1,23 @@
+using UnityEngine;
+using System.Collections;
+
+public class SDKStart : MonoBehaviour
+{
+    void Start()
+    {
+        // Ping creates the plugin singleton at once. The device scan is delayed by 5 seconds.
+        Singleton<ELRIDORBallPlugin>.Instance.Ping();
+        StartCoroutine(ExecuteAfterTime(5));
+    }
+
+    void Update()
+    {
+
+    }
+
+    IEnumerator ExecuteAfterTime(float time)
+    {
+        yield return new WaitForSeconds(time);
+        Singleton<ELRIDORBallPlugin>.Instance.ScanForDevices();
+    }
+}
