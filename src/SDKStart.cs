@@ -6,7 +6,7 @@ public class SDKStart : MonoBehaviour
     void Start()
     {
         // Ping creates the plugin singleton at once. The device scan is delayed by 5 seconds.
-        Singleton<ELRIDORBallPlugin>.Instance.Ping();
+        Singleton<WRLDSBallPlugin>.Instance.Ping();
         StartCoroutine(ExecuteAfterTime(5));
     }
 
@@ -18,6 +18,6 @@ public class SDKStart : MonoBehaviour
     IEnumerator ExecuteAfterTime(float time)
     {
         yield return new WaitForSeconds(time);
-        Singleton<ELRIDORBallPlugin>.Instance.ScanForDevices();
+        Singleton<WRLDSBallPlugin>.Instance.ScanForDevices();
     }
 }
