@@ -92,6 +92,9 @@ public class AudioManager : MonoBehaviour
         AudioClip clip = Resources.Load("Songs/" + song.path) as AudioClip;
         if (clip && audioSource)
         {
+            // The song ends the preview, so the preview's fades and stop leave it alone.
+            samplePlaying = false;
+            sampleTimer = 0f;
             audioSource.Stop();
             audioSource.volume = 1f;
             audioSource.clip = clip;

@@ -121,16 +121,22 @@ public class Timeline
 
         effects.Add(newEffect);
 
+        RespaceDates();
+    }
+
+    /// <summary>
+    /// Gives every effect an end date, evenly spaced; for 120 s and 3 effects the dates are 40, 80
+    /// and 120.
+    /// </summary>
+    void RespaceDates()
+    {
         if (dates == null)
             dates = new List<float>();
 
-        dates.Add(0f);
-
-        // Respaces every end date evenly after each add; for 120 s and 3 effects the dates are 40,
-        // 80 and 120.
-        float newDate = duration / dates.Count;
-        for (int i = 0; i < dates.Count; i++)
-            dates[i] = (i + 1) * newDate;
+        dates.Clear();
+        float newDate = duration / effects.Count;
+        for (int i = 0; i < effects.Count; i++)
+            dates.Add((i + 1) * newDate);
     }
 
     public void RemoveEffect(int effectPos)
@@ -141,9 +147,8 @@ public class Timeline
             return;
         }
 
-        // Only effects shrinks here; dates keeps its length and spacing, so the two lists can have
-        // different counts.
         effects.RemoveAt(effectPos);
+        RespaceDates();
     }
 
     public void ClearAll()
@@ -151,8 +156,8 @@ public class Timeline
         if (effects == null || effects.Count == 0)
             return;
 
-        // Clears effects only; dates keeps its old entries.
         effects.Clear();
+        RespaceDates();
     }
 
     public EFFECT GetEffect(int index)

@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -36,6 +37,22 @@ public class TimelineTests
     }
 
     [Fact]
+    public void ClearAllAndRemoveEffectKeepDatesInStep()
+    {
+        Timeline timeline = Make(120f, EFFECT.CAM_VIGNETTE, EFFECT.CAM_COLOR, EFFECT.CAM_VIGNETTE);
+        timeline.ClearAll();
+        timeline.AddEffect(EFFECT.CAM_COLOR);
+        Assert.Equal(120f, timeline.GetDate(0));
+        Assert.Equal(0f, timeline.GetDate(1));
+
+        timeline = Make(120f, EFFECT.CAM_VIGNETTE, EFFECT.CAM_COLOR, EFFECT.CAM_VIGNETTE);
+        timeline.RemoveEffect(0);
+        Assert.Equal(new[] { 60f, 120f }, new[] { timeline.GetDate(0), timeline.GetDate(1) });
+        timeline.AddEffect(EFFECT.CAM_COLOR);
+        Assert.Equal(new[] { 40f, 80f, 120f }, new[] { timeline.GetDate(0), timeline.GetDate(1), timeline.GetDate(2) });
+    }
+
+    [Fact]
     public void JsonKeepsEffectsAndDuration()
     {
         Timeline copy = Timeline.FromJson(Make(90f, EFFECT.EL_WATER, EFFECT.EL_FIRE).ToJson());
@@ -58,5 +75,29 @@ public class SongLoaderTests
         var songs = SongLoader.Instance.GetSongsList();
         Assert.Equal(new[] { "Sunrise", "Tides", "Embers" }, songs.ConvertAll(s => s.title));
         Assert.All(songs, s => Assert.NotNull(Resources.Load("Songs/" + s.path) as AudioClip));
+    }
+}
+
+public class AudioManagerTests
+{
+    [Fact]
+    public void PlaySongEndsThePreview()
+    {
+        EngineLoop.Reset();
+        var managers = new GameObject("Managers");
+        AudioManager audio = managers.AddComponent<AudioManager>();
+        AudioSource source = managers.AddComponent<AudioSource>();
+        typeof(AudioManager).GetField("audioSource", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(audio, source);
+        var song = new SongData { title = "Sunrise", path = "sunrise", duration = 20f, sampleStart = 4f };
+
+        audio.PlaySample(song);
+        EngineLoop.Step(1f);
+        audio.PlaySong(song);
+        for (int i = 0; i < 12; i++)
+            EngineLoop.Step(1f);
+
+        Assert.True(source.isPlaying);
+        Assert.Equal(1f, source.volume);
+        Assert.Equal(0f, source.time);
     }
 }
