@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -83,11 +82,9 @@ public class AudioManagerTests
     [Fact]
     public void PlaySongEndsThePreview()
     {
-        EngineLoop.Reset();
-        var managers = new GameObject("Managers");
-        AudioManager audio = managers.AddComponent<AudioManager>();
-        AudioSource source = managers.AddComponent<AudioSource>();
-        typeof(AudioManager).GetField("audioSource", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(audio, source);
+        GameScene.Build();
+        AudioManager audio = AudioManager.Instance;
+        AudioSource source = GameScene.Audio;
         var song = new SongData { title = "Sunrise", path = "sunrise", duration = 20f, sampleStart = 4f };
 
         audio.PlaySample(song);

@@ -74,11 +74,8 @@ namespace UnityEngine
                     CopyFields(from, (Component)pair.Value, copies);
             }
             copy.transform.SetParent(parent);
-            if (copy.activeInHierarchy)
-            {
-                foreach (MonoBehaviour behaviour in copies.Values.OfType<MonoBehaviour>())
-                    behaviour.Call("Awake");
-            }
+            foreach (MonoBehaviour behaviour in copies.Values.OfType<MonoBehaviour>())
+                behaviour.Call("Awake");
             return (T)copies[original];
         }
 
