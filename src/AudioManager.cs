@@ -121,8 +121,8 @@ public class AudioManager : MonoBehaviour
                 lowpassSnap.TransitionTo(0.05f);
                 break;
         }
-        // Each call schedules its own StopEffect, so several bounces in a row give several returns
-        // to the normal snapshot.
+        // A new call moves the pending return to the normal snapshot to 1 second after it.
+        CancelInvoke("StopEffect");
         Invoke("StopEffect", 1f);
     }
 

@@ -205,22 +205,17 @@ public class FXManager : MonoBehaviour
 
         StopAudioEffect();
 
-        // GetComponent finds only one of each type, so extra stacked components are not stopped
-        // here.
-        VignetteFX vf = cameraObject.GetComponent<VignetteFX>();
-        if (vf != null)
+        // Every stacked component of each type is stopped.
+        foreach (VignetteFX vf in cameraObject.GetComponents<VignetteFX>())
             vf.Stop();
 
-        ColorGradingFX cf = cameraObject.GetComponent<ColorGradingFX>();
-        if (cf != null)
+        foreach (ColorGradingFX cf in cameraObject.GetComponents<ColorGradingFX>())
             cf.Stop();
 
-        VignettePulse vp = cameraObject.GetComponent<VignettePulse>();
-        if (vp != null)
+        foreach (VignettePulse vp in cameraObject.GetComponents<VignettePulse>())
             vp.Stop();
 
-        ColorGradingPulse gp = cameraObject.GetComponent<ColorGradingPulse>();
-        if (gp != null)
+        foreach (ColorGradingPulse gp in cameraObject.GetComponents<ColorGradingPulse>())
             gp.Stop();
 
         ARController ar = ARController.Instance;

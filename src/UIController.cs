@@ -121,7 +121,7 @@ public class UIController : MonoBehaviour
 
         // This relies on SongLoader having parsed the JSON in its Awake, before this Start runs.
         List<SongData> songs = SongLoader.Instance.GetSongsList();
-        foreach (SongData song in songs)
+        foreach (SongData song in songs ?? new List<SongData>())
         {
             var songUI = Instantiate(songListPrefab, contentSongsList);
             songUI.Set(song);

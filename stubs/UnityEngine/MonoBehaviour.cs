@@ -27,6 +27,11 @@ namespace UnityEngine
             pending.Add(new Pending { time = EngineLoop.time + time, frame = EngineLoop.frame + 1, method = methodName });
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            pending.RemoveAll(p => p.method == methodName);
+        }
+
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             Resume(routine);
