@@ -36,16 +36,16 @@ public class AudioManager : MonoBehaviour
         {
             // Fades in over the first 2 seconds at 0.5 per second, so from the start volume of 0.5
             // it reaches full volume around the 1 second mark.
-            if (sampleTimer < 2f)
+            if (sampleTimer < Constants.SAMPLE_DATE_VOLUME)
                 audioSource.volume += Time.deltaTime * 0.5f;
             sampleTimer += Time.deltaTime;
             // Fades out over the last 2 seconds of the 10-second preview at 0.1 per second,
             // lowering the volume by about 0.2 before the stop.
-            if (10f - sampleTimer < 2f)
+            if (Constants.SAMPLE_SONG_DURATION - sampleTimer < Constants.SAMPLE_DATE_VOLUME)
                 audioSource.volume -= Time.deltaTime * 0.1f;
 
             // The preview always ends 10 seconds after PlaySample, however long the clip is.
-            if (sampleTimer > 10f)
+            if (sampleTimer > Constants.SAMPLE_SONG_DURATION)
             {
                 sampleTimer = 0f;
                 samplePlaying = false;
@@ -68,7 +68,7 @@ public class AudioManager : MonoBehaviour
 
         // The clip is loaded from Resources/Songs/<path>; if it is not found, nothing plays and no
         // error is logged.
-        AudioClip clip = Resources.Load("Songs/" + song.path) as AudioClip;
+        AudioClip clip = Resources.Load(Constants.SONGS_FOLDER_PATH + song.path) as AudioClip;
         if (clip && audioSource)
         {
             audioSource.Stop();
@@ -89,7 +89,7 @@ public class AudioManager : MonoBehaviour
             return;
         }
 
-        AudioClip clip = Resources.Load("Songs/" + song.path) as AudioClip;
+        AudioClip clip = Resources.Load(Constants.SONGS_FOLDER_PATH + song.path) as AudioClip;
         if (clip && audioSource)
         {
             // The song ends the preview, so the preview's fades and stop leave it alone.
@@ -109,7 +109,7 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public void PlayEffect(EFFECT newEffect)
     {
-        if ((int)newEffect < 0 || (int)newEffect > 10)
+        if ((int)newEffect < 0 || (int)newEffect > (int)EFFECT.COUNT)
         {
             Debug.LogError("Invalid Audio Effect");
             return;
@@ -118,7 +118,7 @@ public class AudioManager : MonoBehaviour
         switch (newEffect)
         {
             case EFFECT.A_LOWPASS:
-                lowpassSnap.TransitionTo(0.05f);
+                lowpassSnap.TransitionTo(Constants.FX_A_TRANSITION);
                 break;
         }
         // A new call moves the pending return to the normal snapshot to 1 second after it.

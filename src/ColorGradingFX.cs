@@ -16,8 +16,8 @@ public class ColorGradingFX : MonoBehaviour
         col.enabled.Override(true);
         col.gradingMode.Override(GradingMode.HighDefinitionRange);
         col.tonemapper.Override(Tonemapper.ACES);
-        col.tint.Override(-20f);
-        col.contrast.Override(15f);
+        col.tint.Override(Constants.TINT);
+        col.contrast.Override(Constants.CONTRAST);
 
         // Priority 100 puts this volume above the scene's usual volumes; its weight is tweened
         // from 0.
@@ -25,9 +25,9 @@ public class ColorGradingFX : MonoBehaviour
         volume.weight = 0f;
 
         sequence = DOTween.Sequence()
-           .Append(DOTween.To(() => volume.weight, x => volume.weight = x, 1f, 0.5f))
+           .Append(DOTween.To(() => volume.weight, x => volume.weight = x, 1f, Constants.FX_DURATION))
            .AppendInterval(duration)
-           .Append(DOTween.To(() => volume.weight, x => volume.weight = x, 0f, 0.5f))
+           .Append(DOTween.To(() => volume.weight, x => volume.weight = x, 0f, Constants.FX_DURATION))
            .OnComplete(() =>
            {
                RuntimeUtilities.DestroyVolume(volume, true, true);

@@ -22,9 +22,9 @@ public class ColorGradingPulse : MonoBehaviour
         volume.weight = 0f;
 
         sequence = DOTween.Sequence()
-           .Append(DOTween.To(() => volume.weight, x => volume.weight = x, 1f, 0.5f))
-           .AppendInterval(0.5f)
-           .Append(DOTween.To(() => volume.weight, x => volume.weight = x, 0f, 0.5f))
+           .Append(DOTween.To(() => volume.weight, x => volume.weight = x, 1f, Constants.FX_DURATION))
+           .AppendInterval(Constants.FX_DURATION)
+           .Append(DOTween.To(() => volume.weight, x => volume.weight = x, 0f, Constants.FX_DURATION))
            .OnComplete(() =>
            {
                RuntimeUtilities.DestroyVolume(volume, true, true);

@@ -10,7 +10,7 @@ public static class Constants
     /// </summary>
     public const int MAX_FX_NUMBER = 10;
     /// <summary>
-    /// UIController's countdown uses a literal 5, so change both together.
+    /// GameManager waits this long before the song starts, and UIController counts it down.
     /// </summary>
     public const float START_DELAY = 5;
 

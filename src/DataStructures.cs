@@ -106,14 +106,14 @@ public class Timeline
         if (effects == null)
             effects = new List<EFFECT>();
 
-        if ((int)newEffect < 0 || (int)newEffect >= 10)
+        if ((int)newEffect < 0 || (int)newEffect >= (int)EFFECT.COUNT)
         {
             Debug.LogError("Cannot add effect : invalid index");
             return;
         }
 
         // This cap keeps effects and dates at 10 entries or fewer.
-        if (effects.Count >= 10)
+        if (effects.Count >= Constants.MAX_FX_NUMBER)
         {
             Debug.LogWarning("Cannot add effect : maximum number reached");
             return;

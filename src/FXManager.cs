@@ -35,7 +35,7 @@ public class FXManager : MonoBehaviour
     /// </summary>
     public void SetCamEffect(EFFECT newEffect)
     {
-        if ((int)newEffect < 0 || (int)newEffect >= 10)
+        if ((int)newEffect < 0 || (int)newEffect >= (int)EFFECT.COUNT)
         {
             Debug.LogError("Invalid effect index");
             return;
@@ -77,7 +77,7 @@ public class FXManager : MonoBehaviour
     /// </summary>
     public void SetElementEffect(EFFECT newEffect)
     {
-        if ((int)newEffect < 0 || (int)newEffect >= 10)
+        if ((int)newEffect < 0 || (int)newEffect >= (int)EFFECT.COUNT)
         {
             Debug.LogError("Invalid effect index");
             return;
@@ -108,8 +108,8 @@ public class FXManager : MonoBehaviour
     public void PlayEffect()
     {
         // The error and early return happen only when both current effects are out of range.
-        if ((int)currentCamFx < 0 || (int)currentCamFx > 10)
-            if ((int)currentElementFx < 0 || (int)currentElementFx > 10)
+        if ((int)currentCamFx < 0 || (int)currentCamFx > (int)EFFECT.COUNT)
+            if ((int)currentElementFx < 0 || (int)currentElementFx > (int)EFFECT.COUNT)
             {
                 Debug.LogError("No current Fx");
                 return;

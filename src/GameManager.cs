@@ -175,7 +175,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void StartSong()
     {
-        Invoke("StartAudio", 5f);
+        Invoke("StartAudio", Constants.START_DELAY);
     }
 
     void StartAudio()

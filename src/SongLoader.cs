@@ -31,8 +31,7 @@ public class SongLoader : MonoBehaviour
 
     private void LoadSongs()
     {
-        // This name matches Constants.SONGS_FILE_PATH.
-        var rawData = Resources.Load("songsJson") as TextAsset;
+        var rawData = Resources.Load(Constants.SONGS_FILE_PATH) as TextAsset;
         if (rawData == null)
         {
             Debug.LogError("Null Songs asset");

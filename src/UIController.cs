@@ -203,9 +203,8 @@ public class UIController : MonoBehaviour
     private IEnumerator CountdownCoroutine()
     {
         countdownText.gameObject.SetActive(true);
-        // The literal 5 matches Constants.START_DELAY. The text shows the remaining time rounded,
-        // so 4.6 displays as 5.
-        float timer = 5;
+        // The text shows the remaining time rounded, so 4.6 displays as 5.
+        float timer = Constants.START_DELAY;
 
         while (timer > 0)
         {

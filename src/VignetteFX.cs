@@ -15,17 +15,17 @@ public class VignetteFX : MonoBehaviour
         vig.enabled.Override(true);
         vig.rounded.Override(false);
         vig.roundness.Override(0f);
-        vig.intensity.Override(0.65f);
-        vig.smoothness.Override(0.65f);
+        vig.intensity.Override(Constants.VIGNETTE_INTENSITY);
+        vig.smoothness.Override(Constants.VIGNETTE_SMOOTH);
 
         // Volume on the object's layer at priority 100, starting at weight 0 so it fades in.
         PostProcessVolume volume = PostProcessManager.instance.QuickVolume(gameObject.layer, 100f, vig);
         volume.weight = 0f;
 
         sequence = DOTween.Sequence()
-           .Append(DOTween.To(() => volume.weight, x => volume.weight = x, 1f, 0.5f))
+           .Append(DOTween.To(() => volume.weight, x => volume.weight = x, 1f, Constants.FX_DURATION))
            .AppendInterval(duration)
-           .Append(DOTween.To(() => volume.weight, x => volume.weight = x, 0f, 0.5f))
+           .Append(DOTween.To(() => volume.weight, x => volume.weight = x, 0f, Constants.FX_DURATION))
            .OnComplete(() =>
            {
                RuntimeUtilities.DestroyVolume(volume, true, true);

@@ -11,16 +11,16 @@ public class VignettePulse : MonoBehaviour
     {
         Vignette vig = ScriptableObject.CreateInstance<Vignette>();
         vig.enabled.Override(true);
-        vig.intensity.Override(0.75f);
-        vig.smoothness.Override(1f);
+        vig.intensity.Override(Constants.VIGNETTE_INTENSITY_MAX);
+        vig.smoothness.Override(Constants.VIGNETTE_SMOOTH_MAX);
 
         PostProcessVolume volume = PostProcessManager.instance.QuickVolume(gameObject.layer, 100f, vig);
         volume.weight = 0f;
 
         sequence = DOTween.Sequence()
-            .Append(DOTween.To(() => volume.weight, x => volume.weight = x, 1f, 0.5f))
-            .AppendInterval(0.5f)
-            .Append(DOTween.To(() => volume.weight, x => volume.weight = x, 0f, 0.5f))
+            .Append(DOTween.To(() => volume.weight, x => volume.weight = x, 1f, Constants.FX_DURATION))
+            .AppendInterval(Constants.FX_DURATION)
+            .Append(DOTween.To(() => volume.weight, x => volume.weight = x, 0f, Constants.FX_DURATION))
             .OnComplete(() =>
             {
                 RuntimeUtilities.DestroyVolume(volume, true, true);
