@@ -122,14 +122,14 @@ public class FXManager : MonoBehaviour
                     if (cameraObject == null) break;
                     // The pulse sets itself up in its own Start; adding the component is all that
                     // is needed.
-                    VignettePulse pulse = cameraObject.AddComponent<VignettePulse>();
+                    cameraObject.AddComponent<VignettePulse>();
                 }
                 break;
 
             case EFFECT.CAM_COLOR:
                 {
                     if (cameraObject == null) break;
-                    ColorGradingPulse pulse = cameraObject.AddComponent<ColorGradingPulse>();
+                    cameraObject.AddComponent<ColorGradingPulse>();
                 }
                 break;
 
